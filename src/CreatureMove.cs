@@ -218,6 +218,7 @@ public class CreatureMove : MonoBehaviour
     }
     public void TriggerHowl()
     {
+        GetComponent<MonsterSounds>().CustomHowl();
     }
     /// <summary>
     /// Runs even if the chase has restarted by then, because inRange is not checked here.

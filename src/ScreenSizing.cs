@@ -28,7 +28,6 @@ public class ScreenSizing : MonoBehaviour {
 	
 	// Update is called once per frame
 void Update () {
-		imageRect.height = imageHeight;
-		imageRect.width = imageWidth;
+		GetComponent<RectTransform>().sizeDelta = new Vector2(imageWidth, imageHeight);
     }
 }

@@ -144,6 +144,7 @@ public class VoiceCoordinator : MonoBehaviour {
 	}
 
 	public void GotAway(){
+		waitTime = clips[9].length;
 		audioSource.PlayOneShot (clips [9], 1.0f);
 		caption = "Fuck… I think I got away. For now at least… I just got to find Ritchie and get out of here...";
 		Captionizer ();
