@@ -32,7 +32,7 @@ public static class SewerScene
 
         GameObject player = new GameObject("Player", typeof(CharacterController), typeof(AudioSource), typeof(FirstPersonController), typeof(PlayerTracker));
         player.tag = "Player";
-        player.transform.position = new Vector3(100, 1, 100);
+        player.transform.position = new Vector3(130, 1, 95);
         GameObject camera = new GameObject("MainCamera", typeof(Camera));
         camera.tag = "MainCamera";
         camera.transform.SetParent(player.transform);
@@ -107,8 +107,8 @@ public static class SewerScene
         Serialize(controller, "m_LandSound", new AudioClip("Land", 0.3f));
 
         GameObject tile = new GameObject("FloorTile", typeof(RotateFloor));
-        tile.transform.eulerAngles = new Vector3(0, 90, 0);
         new GameObject("Floor").transform.SetParent(tile.transform);
+        tile.transform.eulerAngles = new Vector3(0, 90, 0);
         GameObject wall = new GameObject("Wall", typeof(Renderer), typeof(TextureTiler));
         wall.GetComponent<Renderer>().sharedMaterial = new Material("SewerBrick");
         GameObject title = new GameObject("Title", typeof(RectTransform), typeof(ScreenSizing));
