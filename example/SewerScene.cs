@@ -14,7 +14,7 @@ public static class SewerScene
     {
         ("EggRoom", 4), ("LadderBut", 4), ("AllFuses", 4), ("FusePickup", 3), ("Gate", 7), ("LightsOut", 12),
         ("NeedsFuses", 5), ("OpeningVoice", 6), ("Richie", 8), ("GottaGoVoice", 5), ("Run1", 4), ("Run2", 3),
-        ("Run3", 2), ("FlashAndMap", 9), ("WTF", 3), ("Breathing", 3), ("Cough", 10),
+        ("Run3", 2), ("FlashAndMap", 9), ("WTF", 3), ("Clip15", 3), ("Cough", 10),
     };
 
     public static void Build()

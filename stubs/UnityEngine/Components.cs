@@ -151,7 +151,7 @@ namespace UnityEngine
         public Rigidbody attachedRigidbody => GetComponent<Rigidbody>();
     }
 
-    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+    public enum CollisionFlags { None, Below }
 
     /// <summary>Moves freely but never below the floor it started on.</summary>
     public class CharacterController : Collider
@@ -185,11 +185,11 @@ namespace UnityEngine
         public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) { AddForce(force, mode); }
     }
 
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
+    public enum QueryTriggerInteraction { Ignore }
 
     public struct RaycastHit
     {
-        public Vector3 point, normal;
+        public Vector3 normal;
     }
 
     public class ControllerColliderHit
@@ -208,7 +208,6 @@ namespace UnityEngine
             hitInfo = new RaycastHit();
             if (direction.y >= 0) return false;
             hitInfo.normal = Vector3.up;
-            hitInfo.point = origin + direction.normalized * radius;
             return true;
         }
     }

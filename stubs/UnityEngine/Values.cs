@@ -17,7 +17,6 @@ namespace UnityEngine
             if (length > 1e-5f) { x /= length; y /= length; } else { x = 0; y = 0; }
         }
 
-        public override string ToString() { return $"({x:F2}, {y:F2})"; }
     }
 
     public struct Vector3
@@ -43,7 +42,6 @@ namespace UnityEngine
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
         public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
-        public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 
         public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal)
         {
@@ -111,7 +109,7 @@ namespace UnityEngine
         internal static void Reset() { now = 0; deltaTime = fixedDeltaTime = 0; timeScale = 1f; frameCount = 0; }
     }
 
-    public enum KeyCode { None, E, Space, LeftShift }
+    public enum KeyCode { E, Space, LeftShift }
 
     /// <summary>Keys and axes are set by the host; a pressed key is down for one frame.</summary>
     public static class Input
