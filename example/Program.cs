@@ -41,7 +41,7 @@ public static class Program
         if (w[0] == "axis" && w.Length == 4) w = new[] { w[0], w[1] + " " + w[2], w[3] };  // "Mouse X"
         switch (w[0] + "/" + w.Length)
         {
-            case "wait/2" when float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
+            case "wait/2" when Number(w[1], out float seconds):
                 Wait(seconds);
                 return true;
             case "enter/2":
@@ -58,11 +58,10 @@ public static class Program
             case "release/2" when Enum.TryParse(w[1], out KeyCode released):
                 Input.Hold(released, false);
                 return true;
-            case "axis/3" when float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float value):
+            case "axis/3" when Number(w[2], out float value):
                 Input.SetAxis(w[1], value);
                 return true;
-            case "goto/3" when float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
-                            && float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float z):
+            case "goto/3" when Number(w[1], out float x) && Number(w[2], out float z):
                 player.transform.position = new Vector3(x, player.transform.position.y, z);
                 return true;
             case "send/3":
@@ -73,6 +72,11 @@ public static class Program
                 return true;
         }
         return false;
+    }
+
+    static bool Number(string word, out float value)
+    {
+        return float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
     }
 
     static GameObject Named(string name)
