@@ -181,8 +181,8 @@ public class CreatureMove : MonoBehaviour
             else if (Time.timeScale == 1)
             {
                 // Paused whenever timeScale is not 1, so no force builds up while the game is
-                // paused.
-                rb.AddForce(-transform.forward * speedF);
+                // paused. An impulse of force times frame time pushes the same at any frame rate.
+                rb.AddForce(-transform.forward * speedF * Time.deltaTime, ForceMode.Impulse);
             }
         }
         else
