@@ -286,26 +286,25 @@ public class CreatureMove : MonoBehaviour
         zDir = 0;
         xDir = 0;
 
-        // This local shadows the field; the field is written through this.currentRoom.
-        int currentRoom = tracker.currentRoom;
+        int playerRoom = tracker.currentRoom;
         List<string> choices = new List<string>();
 
-        if (rooms[currentRoom].North)
+        if (rooms[playerRoom].North)
         {
             choices.Add("North");
         }
 
-        if (rooms[currentRoom].West)
+        if (rooms[playerRoom].West)
         {
             choices.Add("West");
         }
 
-        if (rooms[currentRoom].South)
+        if (rooms[playerRoom].South)
         {
             choices.Add("South");
         }
 
-        if (rooms[currentRoom].East == true)
+        if (rooms[playerRoom].East == true)
         {
             choices.Add("East");
         }
@@ -318,7 +317,7 @@ public class CreatureMove : MonoBehaviour
         if (options[choice] == "North")
         {
             // Example: player in room 40 puts the creature in room 49, walking south (-z) into 40.
-            int teleport = currentRoom + 9;
+            int teleport = playerRoom + 9;
             Rooms telepo = rooms[teleport];
 
             currentX = telepo.x;
@@ -326,17 +325,17 @@ public class CreatureMove : MonoBehaviour
 
             transform.position = new Vector3(currentX, 2.31f, currentZ);
 
-            destX = rooms[currentRoom].x;
-            destZ = rooms[currentRoom].z;
+            destX = rooms[playerRoom].x;
+            destZ = rooms[playerRoom].z;
 
-            this.currentRoom = teleport;
-            destRoom = currentRoom;
+            currentRoom = teleport;
+            destRoom = playerRoom;
 
             zDir = -1;
         }
         else if (options[choice] == "South")
         {
-            int teleport = currentRoom - 9;
+            int teleport = playerRoom - 9;
             Rooms telepo = rooms[teleport];
 
             currentX = telepo.x;
@@ -344,18 +343,18 @@ public class CreatureMove : MonoBehaviour
 
             transform.position = new Vector3(currentX, 2.31f, currentZ);
 
-            destX = rooms[currentRoom].x;
-            destZ = rooms[currentRoom].z;
+            destX = rooms[playerRoom].x;
+            destZ = rooms[playerRoom].z;
 
-            this.currentRoom = teleport;
-            destRoom = currentRoom;
+            currentRoom = teleport;
+            destRoom = playerRoom;
 
             zDir = 1;
         }
         else if (options[choice] == "West")
         {
             // One room west of the player, so the creature walks east (+x) toward them.
-            int teleport = currentRoom - 1;
+            int teleport = playerRoom - 1;
             Rooms telepo = rooms[teleport];
 
             currentX = telepo.x;
@@ -363,17 +362,17 @@ public class CreatureMove : MonoBehaviour
 
             transform.position = new Vector3(currentX, 2.31f, currentZ);
 
-            destX = rooms[currentRoom].x;
-            destZ = rooms[currentRoom].z;
+            destX = rooms[playerRoom].x;
+            destZ = rooms[playerRoom].z;
 
-            this.currentRoom = teleport;
-            destRoom = currentRoom;
+            currentRoom = teleport;
+            destRoom = playerRoom;
 
             xDir = 1;
         }
         else if (options[choice] == "East")
         {
-            int teleport = currentRoom + 1;
+            int teleport = playerRoom + 1;
             Rooms telepo = rooms[teleport];
 
             currentX = telepo.x;
@@ -381,11 +380,11 @@ public class CreatureMove : MonoBehaviour
 
             transform.position = new Vector3(currentX, 2.31f, currentZ);
 
-            destX = rooms[currentRoom].x;
-            destZ = rooms[currentRoom].z;
+            destX = rooms[playerRoom].x;
+            destZ = rooms[playerRoom].z;
 
-            this.currentRoom = teleport;
-            destRoom = currentRoom;
+            currentRoom = teleport;
+            destRoom = playerRoom;
 
             xDir = -1;
         }
