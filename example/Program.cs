@@ -10,7 +10,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Program
 {
-    const float Frame = 0.02f;
+    public const float Frame = 0.02f;
 
     public static void Main()
     {

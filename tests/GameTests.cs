@@ -22,7 +22,7 @@ public class GameTests
     static void Start()
     {
         SewerScene.Build();
-        Wait(0.02f);
+        Wait(Program.Frame);
     }
 
     static void Wait(float seconds)
@@ -80,7 +80,7 @@ public class GameTests
         List<int> frames = new List<int> { 0 };
         for (int i = 0; i < 50; i++)
         {
-            Wait(0.02f);
+            Wait(Program.Frame);
             int frame = Array.IndexOf(creature.mats, creature.rend.sharedMaterial);
             if (frame != frames.Last()) frames.Add(frame);
         }
@@ -161,7 +161,7 @@ public class GameTests
         SewerScene.Build();
         Renderer wall = Get<Renderer>("Wall");
         Material shared = wall.sharedMaterial;
-        Wait(0.02f);
+        Wait(Program.Frame);
         Assert.Equal(new Vector2(3, 3), wall.sharedMaterial.mainTextureScale);
         Assert.Equal(new Vector2(1, 1), shared.mainTextureScale);
     }
@@ -181,17 +181,17 @@ public class GameTests
         Assert.Equal(2.5f, Get<Light>("Button1").intensity);
         Assert.Equal(0, Count("[screen] Hit E on Button"));
         Enter("Button1");
-        Wait(0.02f);
+        Wait(Program.Frame);
         Assert.Equal(1, Count("[screen] Hit E on Button"));
         Input.Press(KeyCode.E);
-        Wait(0.02f);
+        Wait(Program.Frame);
         Input.Press(KeyCode.E);
-        Wait(0.02f);
+        Wait(Program.Frame);
         Assert.False(master.gameStart);
         Leave("Button1");
         Enter("Button2");
         Input.Press(KeyCode.E);
-        Wait(0.02f);
+        Wait(Program.Frame);
         Assert.True(master.gameStart);
         Assert.Equal(15f, master.creature.speed);
     }
@@ -210,7 +210,7 @@ public class GameTests
         Wait(19.5f);
         Assert.Equal(1, Count("[sound] Bark"));
         Enter("DogTrigger");
-        Wait(0.02f);
+        Wait(Program.Frame);
         Assert.Equal(1, Count("[sound] Richie"));
         Assert.NotNull(GameObject.Find("Dog"));
         Assert.Null(GameObject.Find("DogTrigger"));
@@ -275,7 +275,7 @@ public class GameTests
         int teleports = Count("finished Teleportation");
         Leave("ExitTrigger");
         float waited = 0;
-        for (; Count("finished Teleportation") == teleports && waited < 11; waited += 0.02f) Wait(0.02f);
+        for (; Count("finished Teleportation") == teleports && waited < 11; waited += Program.Frame) Wait(Program.Frame);
         Assert.InRange(waited, 9.9f, 10.1f);
         AssertBeside(creature, 41);
     }
